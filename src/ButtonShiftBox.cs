@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void ButtonShiftEventDelegate();
+
 [RequireComponent(typeof(UIButton))]
 [AddComponentMenu("AFS/UI/Button Shift Box")]
 public class ButtonShiftBox : MonoBehaviour {

@@ -193,6 +193,7 @@ public class SoundManager : MonoBehaviour
 	{
 		if(musicInstance != null)
 		{
+			musicInstance.pitch = newPitch;
 		}
 	}
 	
