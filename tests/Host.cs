@@ -72,6 +72,7 @@ public abstract class Host : IDisposable
 		Add<Camera>("Main Camera", null, "MainCamera").gameObject.AddComponent<SmoothFollow>();
 		Vehicle vehicle = Add<Vehicle>("Vehicle", null, "VEHICLE");
 		vehicle.gameObject.AddComponent<Rigidbody>();
+		vehicle.gameObject.AddComponent<BoxCollider>();
 		vehicle.cameraTarget = Add<Transform>("cameraTarget", vehicle.gameObject).gameObject;
 		vehicle.cameraTransform1 = Add<Transform>("cameraTransform1", vehicle.gameObject);
 		vehicle.cameraTransform2 = Add<Transform>("cameraTransform2", vehicle.gameObject);
@@ -126,5 +127,11 @@ public abstract class Host : IDisposable
 	protected static void Click(Component button)
 	{
 		button.gameObject.SendMessage("OnClick");
+		Engine.Frame(0.02f);
+	}
+
+	protected static IGameState State()
+	{
+		return Singleton<GameManager>.Instance.stateManager.GetCurrentState();
 	}
 }
