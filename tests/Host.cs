@@ -99,6 +99,19 @@ public abstract class Host : IDisposable
 		return game;
 	}
 
+	/// <summary>A level scene started on its own, as its ProxyGameManager starts it.</summary>
+	protected GameManager Proxy(int level = 1)
+	{
+		GameObject proxy = new GameObject("ProxyGameManager");
+		GameManager game = proxy.AddComponent<ProxyGameManager>();
+		game.currentLevelIndex = level;
+		game.prefabs = prefabs;
+		proxy.AddComponent<SoundManager>();
+		Level();
+		Engine.Frame(0.02f);
+		return game;
+	}
+
 	protected static T Add<T>(string name, GameObject parent = null, string tag = "Untagged") where T : Component
 	{
 		GameObject go = new GameObject(name) { tag = tag };

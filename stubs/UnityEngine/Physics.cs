@@ -16,31 +16,41 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
+		public Vector3 angularVelocity;
 		public float drag;
 		public float mass = 1.0f;
 		public RigidbodyConstraints constraints;
 		private Vector3 force;
+		private Vector3 torque;
 
 		public void AddForce(Vector3 f)
 		{
 			force += f;
 		}
 
+		/// <summary>Also turns the body: a plain torque about its position, the mass standing for its inertia.</summary>
 		public void AddForceAtPosition(Vector3 f, Vector3 position)
 		{
 			force += f;
+			torque += Vector3.Cross(position - transform.position, f);
 		}
 
 		private void PhysicsStep()
 		{
 			float dt = Time.fixedDeltaTime;
 			velocity = (velocity + force / mass * dt) * Mathf.Clamp01(1 - drag * dt);
-			force = Vector3.zero;
+			angularVelocity += torque / mass * dt;
+			force = torque = Vector3.zero;
 			if((constraints & RigidbodyConstraints.FreezePosition) == RigidbodyConstraints.FreezePosition)
 			{
 				velocity = Vector3.zero;
 			}
+			if((constraints & RigidbodyConstraints.FreezeRotation) == RigidbodyConstraints.FreezeRotation)
+			{
+				angularVelocity = Vector3.zero;
+			}
 			transform.position += velocity * dt;
+			transform.rotation = Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation;
 		}
 	}
 
@@ -131,7 +141,7 @@ namespace UnityEngine
 			return Cast(ray.origin, ray.direction, distance, layerMask, null, out hitInfo);
 		}
 
-		/// <summary>The nearest active BoxCollider on the mask's layers within the distance.</summary>
+		/// <summary>The nearest active BoxCollider on the mask's layers within the distance; one the ray starts inside is not hit.</summary>
 		internal static bool Cast(Vector3 origin, Vector3 direction, float distance, int layerMask, Transform ignoredRoot, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit { distance = float.PositiveInfinity };
@@ -141,7 +151,7 @@ namespace UnityEngine
 				Vector3 half = Vector3.Scale(box.size, box.transform.lossyScale) / 2;
 				Vector3 min = box.transform.position + box.center - half;
 				Vector3 max = box.transform.position + box.center + half;
-				float near = 0;
+				float near = float.NegativeInfinity;
 				float far = distance;
 				float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z }, lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
 				for(int i = 0; i < 3 && near <= far; i++)
@@ -156,7 +166,7 @@ namespace UnityEngine
 					near = Math.Max(near, Math.Min(t1, t2));
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
-				if(near <= far && near < hitInfo.distance)
+				if(near <= far && near >= 0 && near < hitInfo.distance)
 				{
 					hitInfo = new RaycastHit { point = origin + direction * near, distance = near, collider = box };
 				}
