@@ -26,12 +26,12 @@ public static class Program
 		float seconds = 0;
 		for(; !Object.FindObjectOfType(typeof(WindowMainMenu)) && seconds < 10; seconds += 0.02f)
 		{
-			Engine.Frame(0.02f);
+			Frame();
 		}
 		UITexture banner = (UITexture)Object.FindObjectOfType(typeof(UITexture));
 		for(float wait = 0; banner.mainTexture == null && Environment.GetEnvironmentVariable("http_proxy") != null && wait < 5; wait += 0.02f)
 		{
-			Engine.Frame(0.02f);
+			Frame();
 		}
 
 		GameManager game = Singleton<GameManager>.Instance;
@@ -40,5 +40,12 @@ public static class Program
 		Console.WriteLine("main menu under " + ((WindowMainMenu)Object.FindObjectOfType(typeof(WindowMainMenu))).transform.parent.name);
 		Console.WriteLine("sound " + game.soundVolume + ", music " + game.musicVolume + ", LOADING " + (GameObject.FindGameObjectWithTag("LOADING") ? "still there" : "gone"));
 		Console.WriteLine("banner 1: " + (banner.mainTexture == null ? "no image" : banner.transform.localScale + " opens " + game.GetAdURL(1)));
+	}
+
+	/// <summary>One frame in real time, so that downloads can arrive.</summary>
+	private static void Frame()
+	{
+		Engine.Frame(0.02f);
+		System.Threading.Thread.Sleep(20);
 	}
 }

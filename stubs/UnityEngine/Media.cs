@@ -21,6 +21,7 @@ namespace UnityEngine
 		public float pitch = 1.0f;
 		public float dopplerLevel = 1.0f;
 		internal bool playing;
+		private bool paused;
 		internal float playedTime;
 		internal readonly List<float> oneShotsLeft = new List<float>();
 
@@ -34,24 +35,24 @@ namespace UnityEngine
 			get { return clip == null ? 0 : (int)(playedTime * clip.frequency); }
 		}
 
+		/// <summary>From the start, or on from where Pause held it.</summary>
 		public void Play()
 		{
-			if(!playing)
-			{
-				playedTime = 0;
-			}
+			playedTime = paused ? playedTime : 0;
 			playing = true;
+			paused = false;
 		}
 
 		public void Stop()
 		{
-			playing = false;
+			playing = paused = false;
 			playedTime = 0;
 			oneShotsLeft.Clear();
 		}
 
 		public void Pause()
 		{
+			paused = playing;
 			playing = false;
 		}
 
