@@ -132,6 +132,7 @@ public class SoundManager : MonoBehaviour
 				musicInstance.volume = volume;
 				musicNameStack.Push(musicInstance.clip);
 			}
+			currentMusicName = musicName;
 			musicInstance.Play();
 		}
 	}

@@ -108,5 +108,10 @@ public class AdsTests : Host
 		Engine.Run(0.06f);
 		Assert.False(Music().isPlaying);
 		Assert.Equal(0.015f, Music().volume);
+		sound.PlayMusic("bgm_levelLost");
+		sound.FadeOutMusic();
+		sound.PlayMusic("bgm_main", 0.015f);
+		Engine.Run(1);
+		Assert.True(Music().isPlaying);
 	}
 }
