@@ -43,10 +43,24 @@ public class BootTests : Host
 	private class Recorder : IGameState
 	{
 		public readonly List<string> calls = new List<string>();
-		public void Initialize(int index) { }
-		public void OnEnter() { calls.Add("enter"); }
-		public void OnExit() { calls.Add("exit"); }
-		public void Update() { }
+
+		public void Initialize(int index)
+		{
+		}
+
+		public void OnEnter()
+		{
+			calls.Add("enter");
+		}
+
+		public void OnExit()
+		{
+			calls.Add("exit");
+		}
+
+		public void Update()
+		{
+		}
 	}
 
 	[Fact]

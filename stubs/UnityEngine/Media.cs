@@ -180,7 +180,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					float[] rgba = File.ReadAllText(file).Split(' ', '\n').Skip(1).Take(4).Select(float.Parse).ToArray();
+					float[] rgba = File.ReadAllText(file).Split(' ', '\n').Skip(1).Take(4).Select(value => float.Parse(value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 					cache[file] = new Material { name = Path.GetFileName(path), color = new Color(rgba[0], rgba[1], rgba[2], rgba[3]) };
 				}
 			}
