@@ -104,6 +104,12 @@ namespace UnityEngine
 			return objects.Where(go => !go.destroyed && !go.transform.root.gameObject.asset).ToArray();
 		}
 
+		/// <summary>The components of the live, active objects, taken before any of them runs.</summary>
+		private static Component[] ActiveComponents()
+		{
+			return Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components).ToArray();
+		}
+
 		internal static void Wake(Component c)
 		{
 			if(!c.awoken && !c.owner.transform.root.gameObject.asset && c.owner.activeInHierarchy)
@@ -116,7 +122,7 @@ namespace UnityEngine
 		private static void WakeAll()
 		{
 			Component[] waiting;
-			while((waiting = Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components).Where(c => !c.started).ToArray()).Length > 0)
+			while((waiting = ActiveComponents().Where(c => !c.started).ToArray()).Length > 0)
 			{
 				foreach(Component c in waiting)
 				{
@@ -136,7 +142,7 @@ namespace UnityEngine
 
 		private static void Broadcast(string message)
 		{
-			foreach(Component c in Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components).ToArray())
+			foreach(Component c in ActiveComponents())
 			{
 				if(c.started && !c.destroyed && c.owner.activeInHierarchy && (!(c is Behaviour b) || b.enabled))
 				{
