@@ -35,7 +35,6 @@ public abstract class Host : IDisposable
 	protected void Restart()
 	{
 		Engine.Reset();
-		Time.timeScale = 1.0f;
 		prefabs.windowMainMenu = Prefab<WindowMainMenu>("WindowMainMenu").gameObject;
 		WindowLevelSelection levelSelection = Prefab<WindowLevelSelection>("WindowLevelSelection");
 		levelSelection.gameObject.AddComponent<Window>();
