@@ -16,7 +16,7 @@ namespace SimpleJSON
 
 	public class JSONNode
 	{
-		private readonly JsonElement element;
+		protected readonly JsonElement element;
 
 		internal JSONNode(JsonElement element)
 		{
@@ -42,16 +42,13 @@ namespace SimpleJSON
 
 	public class JSONArray : JSONNode, IEnumerable<JSONNode>
 	{
-		private readonly JsonElement array;
-
 		internal JSONArray(JsonElement array) : base(array)
 		{
-			this.array = array;
 		}
 
 		public IEnumerator<JSONNode> GetEnumerator()
 		{
-			foreach(JsonElement item in array.EnumerateArray())
+			foreach(JsonElement item in element.EnumerateArray())
 			{
 				yield return new JSONNode(item);
 			}
