@@ -28,8 +28,8 @@ public class CustomDragPanel : MonoBehaviour
 		if(pageIndex < pages.Length - 1){
 			pageIndex++;
 			Vector3 bump = 
-				new Vector3(pages[pageIndex].transform.localPosition.x, gameObject.transform.position.y, pages[pageIndex].transform.localPosition.z);
-			SpringPanel.Begin(gameObject, gameObject.transform.position - bump, 8.0f);
+				new Vector3(pages[pageIndex].transform.localPosition.x, 0, pages[pageIndex].transform.localPosition.z);
+			SpringPanel.Begin(gameObject, new Vector3(0, gameObject.transform.localPosition.y, 0) - bump, 8.0f);
 		}
 	}
 	
@@ -37,8 +37,8 @@ public class CustomDragPanel : MonoBehaviour
 		if(pageIndex > 0){
 			pageIndex--;
 			Vector3 bump = 
-				new Vector3(pages[pageIndex].transform.localPosition.x, gameObject.transform.position.y, pages[pageIndex].transform.localPosition.z);
-			SpringPanel.Begin(gameObject, gameObject.transform.position - bump, 8.0f);
+				new Vector3(pages[pageIndex].transform.localPosition.x, 0, pages[pageIndex].transform.localPosition.z);
+			SpringPanel.Begin(gameObject, new Vector3(0, gameObject.transform.localPosition.y, 0) - bump, 8.0f);
 		}
 	}
 }

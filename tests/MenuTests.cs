@@ -163,14 +163,28 @@ public class MenuTests : Host
 		Transform root = GameObject.FindGameObjectWithTag("UIROOT").transform;
 		root.localScale = new Vector3(0.0025f, 0.0025f, 0.0025f);
 		CustomDragPanel panel = Add<CustomDragPanel>("Panel", root.gameObject);
-		panel.pages = new[] { Add<Transform>("Page0", panel.gameObject).gameObject, Add<Transform>("Page1", panel.gameObject).gameObject };
+		panel.transform.localScale = Vector3.one;
+		panel.transform.localPosition = new Vector3(0, 30, 0);
+		panel.pages = new[] { Add<Transform>("Page0", panel.gameObject).gameObject, Add<Transform>("Page1", panel.gameObject).gameObject, Add<Transform>("Page2", panel.gameObject).gameObject };
 		panel.pages[1].transform.localPosition = new Vector3(400, 0, 0);
+		panel.pages[2].transform.localPosition = new Vector3(800, 0, 0);
 		ButtonScrollPanel next = Add<ButtonScrollPanel>("Next");
 		next.draggablePanel = panel;
 		next.direction = 1;
+		ButtonScrollPanel previous = Add<ButtonScrollPanel>("Previous");
+		previous.draggablePanel = panel;
+		Engine.Frame(0.02f);
 		Click(next);
 		Engine.Run(2);
 		Assert.Equal(-400, panel.transform.localPosition.x, 2);
+		Click(next);
+		Engine.Run(2);
+		Assert.Equal(new Vector3(-800, 30, 0), panel.transform.localPosition);
+		Click(previous);
+		Engine.Run(2);
+		Click(previous);
+		Engine.Run(2);
+		Assert.Equal(new Vector3(0, 30, 0), panel.transform.localPosition);
 	}
 
 	[Fact]
