@@ -41,14 +41,6 @@ public class ProxyGameManager : GameManager
 	{
 		PlayerInfo.Init();
 		
-		PlayerInfo.currentPlay++;
-		if(PlayerInfo.currentPlay > 4)
-		{
-			PlayerInfo.currentPlay = 1;
-		}
-		PlayerInfo.SaveValues();
-		
-		
 		if(PlayerInfo.soundOn)
 		{
 			NGUITools.soundVolume = 1.0f;

@@ -22,6 +22,7 @@ public class LevelTests : Host
 		Restart();
 		GameManager game = Proxy();
 		Assert.Same(game, Singleton<GameManager>.Instance);
+		Assert.Equal(1, PlayerInfo.currentPlay);
 		Assert.Same(game.gameStates.actionPhase, State());
 		Assert.Equal(0, game.soundVolume);
 		Assert.Equal(0, NGUITools.soundVolume);
