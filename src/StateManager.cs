@@ -195,7 +195,7 @@ public class StateManager
             Debug.Log("popping state:  " + this.currentState.ToString());
         }
         
-		this.currentState = this.stateStack.Peek();
+		this.currentState = this.stateStack.Count > 0 ? this.stateStack.Peek() : null;
 		if(this.currentState != null) { this.currentState.OnEnter(); }
 		
 		return this.currentState;
@@ -208,7 +208,6 @@ public class StateManager
 		while(this.stateStack.Count > 0)
 		{
 			this.currentState = this.stateStack.Pop();
-			this.currentState.OnExit();
 		}
 		
 		this.currentState = newState;

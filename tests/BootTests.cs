@@ -82,5 +82,6 @@ public class BootTests : Host
 		Assert.Equal("exit", a.calls[a.calls.Count - 1]);
 		Assert.Equal("exit", b.calls[b.calls.Count - 1]);
 		Assert.Equal(new[] { "enter" }, c.calls);
+		Assert.Null(states.PopState());
 	}
 }
