@@ -43,18 +43,22 @@ public class PhyshicsMovement : MonoBehaviour
                 playingSound = true;
             }
 
+            // The turn and the force below are for one physics step, so they are scaled by the
+            // steps that this frame's length holds, the same at any frame rate.
+            float steps = Time.deltaTime / Time.fixedDeltaTime;
+
             // MAX_STEER_ANG is the maximum value for value.
             float sign = Mathf.Sign(Singleton<GameManager>.Instance.acumWheelRotation);
 
             float magnitude = Mathf.Abs(Singleton<GameManager>.Instance.acumWheelRotation);
 
             // Turning scales with speed, so a stationary body does not turn. For example, a
-            // rotation of 300 clamps to 200, and 200 × 0.0001 × speed 10 gives 0.2 per frame.
+            // rotation of 300 clamps to 200, and 200 × 0.0001 × speed 10 gives 0.2 per step.
             float value = sign * Mathf.Clamp(magnitude, 0, MAX_STEER_ANG) * steeringSpeed * rigidbody.velocity.magnitude;
             
-            transform.RotateAround(Vector3.up, value);
+            transform.RotateAround(Vector3.up, value * steps);
 
-			myRigidBody.AddForce(speed*transform.forward);
+			myRigidBody.AddForce(speed*transform.forward * steps);
 
         }
         else

@@ -16,9 +16,10 @@ public class CarTests : Host
 		accelerator.gameObject.SendMessage("OnPress", true);
 		game.acumWheelRotation = 300;
 		car.rigidbody.mass = 1000;
-		Engine.Run(1);
+		Engine.Run(0.5f, 0.01f);
+		Engine.Run(0.5f, 0.04f);
 		float velocity = car.rigidbody.velocity.magnitude;
-		Assert.True(velocity > 0.9f);
+		Assert.InRange(velocity, 0.9f, 1.1f);
 		Assert.True(car.transform.eulerAngles.y > 1);
 		Assert.Equal((velocity * velocity / 28.5f).ToString("F0") + "km/h", speed.text);
 		AudioSource engine = Engine.Live().First(go => go.name == "NGUI Sound").GetComponent<AudioSource>();
