@@ -237,6 +237,11 @@ public class GameManager : Singleton<GameManager>
 	{
 		WWW wwwJSON = new WWW (url);
 		yield return wwwJSON;
+		if(wwwJSON.error != null)
+		{
+			wwwJSON.Dispose();
+			yield break;
+		}
 		
 		var rootNode = JSON.Parse(wwwJSON.text);
 		foreach(JSONNode node in rootNode["slots"].AsArray)
@@ -275,9 +280,13 @@ public class GameManager : Singleton<GameManager>
 		
 		for(int i = 1; i < 5; i++)
 		{
+			if(bannerImageURL[i] == string.Empty)
+			{
+				continue;
+			}
 			WWW www1 = new WWW (bannerImageURL[i]);
 			yield return www1;
-			bannerTextures[i] = www1.texture;
+			bannerTextures[i] = www1.error == null ? www1.texture : null;
 			www1.Dispose();
 		}
 	}
