@@ -58,7 +58,7 @@ public class SmoothFollow : MonoBehaviour {
 		
 		// Height is added after LookAt, so the view keeps the direction aimed from behind instead
 		// of tilting down to the target.
-		transform.position += transform.up * height;
+		transform.position += transform.up * (currentHeight - target.position.y);
 
 		// Camera shake logic
         if(shakeInt < 0)

@@ -238,7 +238,7 @@ public class SoundManager : MonoBehaviour
 		{
 			if(musicInstance.volume > 0.01f)
 			{
-				musicInstance.volume -= 0.01f * Time.deltaTime;
+				musicInstance.volume -= 0.01f;
 			}
 			else
 			{

@@ -58,7 +58,7 @@ public class SteeringWheel : MonoBehaviour {
 			lerpToZero = true;
 		}
 		
-		isPressed = !isPressed;
+		this.isPressed = isPressed;
 	}
 	
 	void Update()

@@ -101,13 +101,13 @@ public class AdsTests : Host
 		sound.PauseMusic();
 		Assert.False(Music().isPlaying);
 		sound.ResumeMusic();
-		Music().volume = 0.015f;
+		Music().volume = 0.035f;
 		sound.FadeOutMusic();
-		Engine.Run(0.48f);
+		Engine.Run(0.04f);
 		Assert.True(Music().isPlaying);
-		Engine.Run(0.06f);
+		Engine.Frame(0.02f);
 		Assert.False(Music().isPlaying);
-		Assert.Equal(0.015f, Music().volume);
+		Assert.Equal(0.035f, Music().volume);
 		sound.PlayMusic("bgm_levelLost");
 		sound.FadeOutMusic();
 		sound.PlayMusic("bgm_main", 0.015f);
