@@ -207,7 +207,7 @@ public class StateManager
 		
 		while(this.stateStack.Count > 0)
 		{
-			this.currentState = this.stateStack.Pop();
+			this.stateStack.Pop();
 		}
 		
 		this.currentState = newState;
