@@ -23,19 +23,19 @@ public class WindowVictory : Window {
 		
 		int levelIndex = Singleton<GameManager>.Instance.currentLevelIndex - 1;
 		
-		float currentTimeRemaining = (Constants.LEVEL_TIMES[levelIndex] - Singleton<GameManager>.Instance.GetCurrentTime());
+		float timeUsed = (Constants.LEVEL_TIMES[levelIndex] - Singleton<GameManager>.Instance.GetCurrentTime());
 		
 		int checkPointCount = v.GetCheckPointCount();
 	
 		
-		if(currentTimeRemaining < Constants.LEVEL_GOLD_TIMES[levelIndex] && checkPointCount >= Constants.LEVEL_CHECKPOINTS_GOLD[levelIndex])
+		if(timeUsed < Constants.LEVEL_GOLD_TIMES[levelIndex] && checkPointCount >= Constants.LEVEL_CHECKPOINTS_GOLD[levelIndex])
 		{
 			if(PlayerInfo.levelScore[levelIndex] < 3)
 			{
 				PlayerInfo.levelScore[levelIndex] = 3;
 			}
 		}
-		else if(currentTimeRemaining < Constants.LEVEL_SILVER_TIMES[levelIndex] && checkPointCount >= Constants.LEVEL_CHECKPOINTS_SILVER[levelIndex])
+		else if(timeUsed < Constants.LEVEL_SILVER_TIMES[levelIndex] && checkPointCount >= Constants.LEVEL_CHECKPOINTS_SILVER[levelIndex])
 		{
 			medal03.SetActiveRecursively(false);
 			if(PlayerInfo.levelScore[levelIndex] < 2)
