@@ -21,9 +21,9 @@ public class Radar : MonoBehaviour {
 		
 		Vector3 diff = goal.transform.position - vehicle.transform.position;
 		diff = new Vector3(diff.x, 0, diff.z);
-		// Only the horizontal offset is used. At the 60-unit rim, 60/0.024 equals 2500 units of
-		// world distance.
-		diff = diff * 0.024f;
+		// Only the horizontal offset is used, scaled so that REFERENCE_DISTANCE of world distance
+		// reaches the rim at RADIUS.
+		diff = diff * (RADIUS / REFERENCE_DISTANCE);
 		
 		// The radar frame turns with the vehicle's heading.
 		transform.parent.eulerAngles =	new Vector3(0, 0, vehicle.transform.eulerAngles.y );
