@@ -79,7 +79,7 @@ public class PlaneMovement : MonoBehaviour
 	        var velocity2D = new Vector3(myRigidBody.velocity.x, 0, myRigidBody.velocity.z);
 	        // Drag rises linearly with horizontal speed: 0 at rest, 2.5 at 100 and 5 at 200. Lerp
 	        // clamps it, so drag stays at 5 above 200.
-	        myRigidBody.drag = Mathf.Lerp(0, maxDrag, velocity2D.magnitude / maxVelocity);
+	        myRigidBody.drag = Mathf.Lerp(minDrag, maxDrag, velocity2D.magnitude / maxVelocity);
 	        //add lift force, to counter gravity, based on speed 
 	        myRigidBody.AddForce(transform.up * liftForce * Mathf.Clamp(Vector3.Project(myRigidBody.velocity, transform.forward).magnitude, 0, (maxPlaneSpeed* 2.5f)));
 			earthbound = false;
@@ -145,7 +145,7 @@ public class PlaneMovement : MonoBehaviour
 		
         //set air resistance, based on speed
         var velocity2D = new Vector3(myRigidBody.velocity.x, 0, myRigidBody.velocity.z);
-        myRigidBody.drag = Mathf.Lerp(0, maxDrag, velocity2D.magnitude / maxVelocity);
+        myRigidBody.drag = Mathf.Lerp(minDrag, maxDrag, velocity2D.magnitude / maxVelocity);
 
         //add lift force, to counter gravity, based on speed
         if(earthbound )
@@ -306,7 +306,7 @@ public class PlaneMovement : MonoBehaviour
 	
 			RaycastHit hitInfo;
 	
-			if (Physics.Raycast(downRay, out hitInfo, 10.0f, (int)colisionLayerMask))
+			if (Physics.Raycast(downRay, out hitInfo, 10.0f, colisionLayerMask))
 			{
 				distanceFromGround = hitInfo.distance;
 			} else {
