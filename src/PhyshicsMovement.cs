@@ -13,7 +13,7 @@ public class PhyshicsMovement : MonoBehaviour
 	private float soundTimer;
 
 	private const float MAX_STEER_ANG = 200;
-	private const float STEER_ADJUSTMENT_FACTOR = 0.05f;
+	private const float SOUND_FADE_STEP = 0.05f;
 	private const float DEFAULT_BRAKE_TORQUE = 10f;
 
 	private AudioSource audioSource;
@@ -47,16 +47,16 @@ public class PhyshicsMovement : MonoBehaviour
             // steps that this frame's length holds, the same at any frame rate.
             float steps = Time.deltaTime / Time.fixedDeltaTime;
 
-            // MAX_STEER_ANG is the maximum value for value.
+            // MAX_STEER_ANG caps the wheel rotation that sets the turn.
             float sign = Mathf.Sign(Singleton<GameManager>.Instance.acumWheelRotation);
 
             float magnitude = Mathf.Abs(Singleton<GameManager>.Instance.acumWheelRotation);
 
             // Turning scales with speed, so a stationary body does not turn. For example, a
             // rotation of 300 clamps to 200, and 200 × 0.0001 × speed 10 gives 0.2 per step.
-            float value = sign * Mathf.Clamp(magnitude, 0, MAX_STEER_ANG) * steeringSpeed * rigidbody.velocity.magnitude;
+            float turn = sign * Mathf.Clamp(magnitude, 0, MAX_STEER_ANG) * steeringSpeed * rigidbody.velocity.magnitude;
             
-            transform.RotateAround(Vector3.up, value * steps);
+            transform.RotateAround(Vector3.up, turn * steps);
 
 			myRigidBody.AddForce(speed*transform.forward * steps);
 
@@ -93,7 +93,7 @@ public class PhyshicsMovement : MonoBehaviour
 		
 		do
 		{
-			audioSource.volume -= STEER_ADJUSTMENT_FACTOR;
+			audioSource.volume -= SOUND_FADE_STEP;
 			yield return null;
 		}while(audioSource.volume > 0.1f);
 		
