@@ -25,7 +25,7 @@ public class ActionPhase : IGameState
 }
 public class Defeat : IGameState
 {
-	public void Initialize(int attackIndex)
+	public void Initialize(int index)
 	{
 		
 	}
