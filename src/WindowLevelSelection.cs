@@ -9,12 +9,12 @@ public class WindowLevelSelection : MonoBehaviour
 	{
 		AdMobAndroid.createBanner ("YOUR_ADMOB_BANNER_UNIT_ID", AdMobAndroidAd.smartBanner, AdMobAdPlacement.BottomCenter);
 		
-		int temptotal = 0;
+		int medalTotal = 0;
 		for(int i = 0; i< 20; i++)
 		{
-			temptotal +=  PlayerInfo.levelScore[i];
+			medalTotal +=  PlayerInfo.levelScore[i];
 		}
-		medalCount.text = temptotal.ToString() + "/" + (3 * 20).ToString();
+		medalCount.text = medalTotal.ToString() + "/" + (3 * 20).ToString();
 	}
 	
 	private void OnDestroy()
