@@ -27,18 +27,18 @@ public class CustomDragPanel : MonoBehaviour
 	public void NextPage(){
 		if(pageIndex < pages.Length - 1){
 			pageIndex++;
-			Vector3 bump = 
+			Vector3 pageOffset = 
 				new Vector3(pages[pageIndex].transform.localPosition.x, 0, pages[pageIndex].transform.localPosition.z);
-			SpringPanel.Begin(gameObject, new Vector3(0, gameObject.transform.localPosition.y, 0) - bump, 8.0f);
+			SpringPanel.Begin(gameObject, new Vector3(0, gameObject.transform.localPosition.y, 0) - pageOffset, 8.0f);
 		}
 	}
 	
 	public void PreviousPage(){
 		if(pageIndex > 0){
 			pageIndex--;
-			Vector3 bump = 
+			Vector3 pageOffset = 
 				new Vector3(pages[pageIndex].transform.localPosition.x, 0, pages[pageIndex].transform.localPosition.z);
-			SpringPanel.Begin(gameObject, new Vector3(0, gameObject.transform.localPosition.y, 0) - bump, 8.0f);
+			SpringPanel.Begin(gameObject, new Vector3(0, gameObject.transform.localPosition.y, 0) - pageOffset, 8.0f);
 		}
 	}
 }
