@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Has no members or behaviour of its own; the collision code shown tests the OBSTACLE tag.
+/// Has no members or behaviour of its own; Vehicle and PlaneMovement test the OBSTACLE tag.
 /// </summary>
 public class Obstacle : MonoBehaviour {
 
